@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class LocalizeValue : Singleton<LocalizeValue> {
+    public string[] transValue;
+}
