@@ -6,7 +6,7 @@ public class DatabaseLoadMode : Singleton<DatabaseLoadMode>
 
   public enum DataLoadModeEnum
   {
-    NONE,
+    NONE, LOGIN_CHECK_MODE = NONE,
     GUEST_MODE,
     ANDROID_MODE,
     IOS_MODE

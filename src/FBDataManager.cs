@@ -11,7 +11,7 @@ using UnityEngine.SocialPlatforms;
 public class FBDataManager : Singleton<FBDataManager> {
 
     public enum FirebaseSaveStatus {
-        NONE,
+        NONE, SAVING = NONE,
         SAVE_SUCCESS,
         SAVE_FAIL
     }
