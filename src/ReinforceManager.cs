@@ -585,8 +585,8 @@ public class ReinforceManager : Singleton<ReinforceManager>
         // model back. A real finish instead continues to AfterFinishEvent.
         if (isCollectObserveMode == true)
         {
-            swords[swordIndex].SetActive(true);
             swords[observeIdx].SetActive(false);
+            swords[swordIndex].SetActive(true);
 
             Singleton<ReinforceUI>.getInstance.ShowCollectionUI();
 
