@@ -69,6 +69,49 @@ public abstract class GameTest
         Play("click guest_login", "click guest_yes", "click start", "wait 2", "click start_coin_ok");
     }
 
+    /// <summary>Pins the next roll: 1 (a success at any odds) or 99 (a failure).</summary>
+    protected static void Pin(bool success)
+    {
+        int seed = 0;
+        while (new System.Random(seed).Next(1, 100) != (success ? 1 : 99))
+        {
+            seed++;
+        }
+        UnityEngine.Random.InitState(seed);
+    }
+
+    /// <summary>A guest standing at that weapon and grade: saved by the game's own key, then loaded at a restart.</summary>
+    protected void StandAt(int swordIndex, int grade, bool allClear = false)
+    {
+        StartAsGuest();
+        ReinforceManager.getInstance.swordIndex = swordIndex;
+        ReinforceManager.getInstance.weaponGrade = grade;
+        if (allClear)
+        {
+            KeyManager.getInstance.SaveValue2Clear();
+        }
+        KeyManager.getInstance.SaveAllPrefs();
+        Restart();
+        Play("click start", "wait 2");
+    }
+
+    /// <summary>What the console shows while the commands run.</summary>
+    protected string Output(params string[] commands)
+    {
+        var console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            Play(commands);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
     protected bool Open(string panel) => host.panels.Single(p => p.name == panel).activeInHierarchy;
 
     /// <summary>The text of the active label of that name, or null when none is shown.</summary>

@@ -30,7 +30,7 @@ namespace UnityEngine
         private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         private static readonly FrameScheduler scheduler = new FrameScheduler();
 
-        public static int Frame { get; private set; }
+        internal static int Frame { get; private set; }
 
         public static bool QuitRequested { get; internal set; }
 

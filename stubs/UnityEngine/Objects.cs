@@ -187,8 +187,6 @@ namespace UnityEngine
             set => SetParent(value);
         }
 
-        public int childCount => children.Count;
-
         /// <summary>Keeps the world position, as Unity's SetParent does by default.</summary>
         public void SetParent(Transform newParent)
         {
