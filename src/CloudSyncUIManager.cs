@@ -149,9 +149,6 @@ public class CloudSyncUIManager : Singleton<CloudSyncUIManager>
     {
         connectFailText.SetActive(false);
         retryText.SetActive(true);
-        // This already calls StartTryCountManager. The call after the 1-second wait starts a
-        // second load, so two CheckTryCountAndroid coroutines run.
-        TryCountManager.getInstance.OnClickLoginWIthGoogleBtn();
         yield return new WaitForSeconds(1);
         TryCountManager.getInstance.StartTryCountManager();
     }

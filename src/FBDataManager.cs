@@ -51,6 +51,7 @@ public class FBDataManager : Singleton<FBDataManager> {
     public static bool internetReachable;
 
     public void Awake() {
+        InitGooglePlay();
         StartFirebase();
     }
 

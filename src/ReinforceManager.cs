@@ -270,8 +270,6 @@ public class ReinforceManager : Singleton<ReinforceManager>
         {
             EnchantSuccessEvent();
 
-            Singleton<KeyManager>.getInstance.SaveKeyToPrefs();
-            Singleton<TryCountManager>.getInstance.SaveTryCount();
             // The 3 second delay on success matches the wait before auto-play returns to WAIT
             // below.
             Singleton<ReinforceUI>.getInstance.ShowReinforceBtn(3.0f);
@@ -293,6 +291,8 @@ public class ReinforceManager : Singleton<ReinforceManager>
 
         // 강화 시도 UI 표시
         TryCountManager.tryCount += 1;
+        Singleton<KeyManager>.getInstance.SaveKeyToPrefs();
+        Singleton<TryCountManager>.getInstance.SaveTryCount();
 
         //강화완료후 초기화해주는 함수
         ReinforceFinishEvent(isSuccessReinforce);
@@ -339,6 +339,7 @@ public class ReinforceManager : Singleton<ReinforceManager>
     {
         if (weaponGrade == REINFORCE_FINISH_GRADE)
         {
+            GameStatusManager.GameStatus = GameStatusManager.CurrentGameStatus.STAGE_CLEAR;
             // Auto-play stops at every finish so the finished weapon can be observed.
             Singleton<AutoPlayManager>.getInstance.StopAutoPlayMode();
             Singleton<ReinforceUI>.getInstance.autoplayBtn.SetActive(false);
@@ -475,7 +476,6 @@ public class ReinforceManager : Singleton<ReinforceManager>
     public void AfterFinishEvent()
     {
         ShowBonusPopUp();
-        GameStatusManager.GameStatus = GameStatusManager.CurrentGameStatus.STAGE_CLEAR;
 
         // 무기 강화 패널을 닫음
         Singleton<ReinforceUI>.getInstance.probValue.transform.parent.gameObject.SetActive(false);

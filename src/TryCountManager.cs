@@ -206,6 +206,7 @@ public class TryCountManager : Singleton<TryCountManager>
     /// </summary>
     private void SetDeviceDataMode()
     {
+        tryCount = LoadLocalTryCount();
         KeyManager.getInstance.SetSavedKey();
 
         if(TryCountManager.tryCount == -1)

@@ -40,10 +40,13 @@ public class CloudTests : GameTest
         Assert.False(File.Exists("FirebaseDatabase.json"));
         Play("net on", "click retry");
         Assert.Equal("Connecting...", Label("RetryText"));
-        Play("wait 4");
+        Play("wait 4.5");
         Assert.Equal("Sync complete", Label("FinishIcon"));
         Assert.Equal(0, TryCountManager.tryCount);
         Assert.Contains("\"ZALLAREL_INT\": \"0\"", Cloud);
+        Play("wait 1", "click start", "wait 2");
+        Assert.Equal("50,000", Label("Coins"));
+        Assert.Equal(100, host.reinforce.swords.Count);
     }
 
     [Theory]

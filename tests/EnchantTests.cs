@@ -56,6 +56,8 @@ public class EnchantTests : GameTest
         Play("click enchant", "wait 1.3");
         Assert.True(Open("ObserveUI") && Open("SuccessPopUp"));
         Assert.Equal(score + 1000, ScoreManager.getInstance.totalScore);
+        Play("wait 3");
+        Assert.False(host.CanPress("enchant"));
         Play("click observe_end", "wait 0.6");
         Assert.Contains("collected: 1;", host.Show());
         Assert.False(Open("GetBadgePopUp") || Open("BonusCoinPopUp"));
@@ -63,6 +65,7 @@ public class EnchantTests : GameTest
         Assert.Equal("+0 Elf Sword", Label("WeaponName"));
         Assert.Equal("# 2", Label("Stage"));
         Assert.Equal("70", Label("Probability"));
+        Assert.True(host.CanPress("enchant"));
         Assert.True(host.weapon.transform.Find("weapon2").gameObject.activeSelf);
         Assert.False(host.weapon.transform.Find("weapon1").gameObject.activeSelf);
     }
@@ -134,7 +137,7 @@ public class EnchantTests : GameTest
         Assert.True(host.weapon.transform.Find("weapon2").gameObject.activeSelf);
         Play("click observe_end");
         Assert.True(Open("CollectionBoard"));
-        Play("click collection_close");
+        Play("click collect3", "wait 1.6", "click observe_end", "click collection_close");
         Assert.Equal("+4 Cursed Sword", Label("WeaponName"));
         Assert.Equal("# 3", Label("Stage"));
         Assert.True(host.weapon.transform.Find("weapon3").gameObject.activeSelf);
@@ -143,15 +146,20 @@ public class EnchantTests : GameTest
     }
 
     [Fact]
-    public void CoinsWeaponAndGradeSurviveARestart()
+    public void CoinsWeaponGradeScoreAndAttemptsSurviveARestart()
     {
         StandAt(3, 0);
         Pin(true);
+        Play("click enchant", "wait 4.3");
+        Pin(false);
         Play("click enchant", "wait 1.3");
         Restart();
         Play("click start", "wait 2");
-        Assert.Equal("49,700", Label("Coins"));
+        Assert.Equal("49,400", Label("Coins"));
         Assert.Equal("+1 Black Sickle", Label("WeaponName"));
         Assert.Equal("60", Label("Probability"));
+        Assert.Equal("80", Label("Score"));
+        Assert.Equal(2, TryCountManager.tryCount);
+        Assert.False(Open("StartCoinPopUp"));
     }
 }
