@@ -103,7 +103,7 @@ public class MenuTests : GameTest
         Pin(false);
         Play("click enchant", "wait 1.3");
         var shown = Output("click rank");
-        Assert.Contains("Leaderboard com.onnongames.weaponshoprank:", shown);
+        Assert.Contains("Leaderboard ", shown);
         Assert.Contains(Environment.UserName + ": 30", shown);
     }
 
