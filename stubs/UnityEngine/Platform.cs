@@ -143,13 +143,13 @@ namespace UnityEngine
 
         public static RuntimePlatform platform => RuntimePlatform.IPhonePlayer;
 
-        /// <summary>This machine's UI language, by the English name of its neutral culture.</summary>
+        /// <summary>This machine's UI language, by the English name of its language culture ("zh-CN" gives Chinese).</summary>
         public static SystemLanguage systemLanguage
         {
             get
             {
                 var culture = CultureInfo.CurrentUICulture;
-                while (!culture.IsNeutralCulture && !culture.Equals(CultureInfo.InvariantCulture))
+                while (!culture.Parent.Equals(CultureInfo.InvariantCulture))
                 {
                     culture = culture.Parent;
                 }
