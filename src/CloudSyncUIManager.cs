@@ -21,8 +21,7 @@ public class CloudSyncUIManager : Singleton<CloudSyncUIManager>
     public GameObject internetConnectToast;
 
     /// <summary>
-    /// Set by ShowUiTimer. RotateSyncIcon never resets it, so a second sync can end on its first
-    /// check once time has elapsed.
+    /// Set by ShowUiTimer; each spinner resets it before starting its timer.
     /// </summary>
     bool endTime;
 
@@ -63,6 +62,7 @@ public class CloudSyncUIManager : Singleton<CloudSyncUIManager>
     {
         syncLoadBtn.SetActive(true);
         float speed = 100;
+        endTime = false;
         StartCoroutine(ShowUiTimer(time));
 
         // Spins for at least the given time and keeps spinning until both the tryCount load and

@@ -5,7 +5,7 @@ using UnityEngine;
 public class EnchantSimulator : MonoBehaviour
 {
     /// <summary>
-    /// Runs 101 items from level 0 to 10 and logs the total attempts and cost, at 300 per attempt.
+    /// Runs 100 items from level 0 to 10 and logs the total attempts and cost, at 300 per attempt.
     /// </summary>
     private static readonly int LEVEL1_PROBABILITY = 70;
     /// <summary>
@@ -28,9 +28,8 @@ public class EnchantSimulator : MonoBehaviour
         count = 0;
         consume = 0;
 
-        // index runs from 0 to 100. Index 100 matches no branch in SetReinforceProbability, so it
-        // reuses the probability left from the previous call.
-        while (index < 101)
+        // index runs from 0 to 99, the tiers that SetReinforceProbability covers.
+        while (index < 100)
         {
             k = 0;
             ResetBonusProbability(index);

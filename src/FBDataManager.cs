@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Firebase.Auth;
 using Firebase.Database;
+using Firebase.Extensions;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
 using UnityEngine;
@@ -120,7 +121,7 @@ public class FBDataManager : Singleton<FBDataManager> {
         auth = FirebaseAuth.DefaultInstance;
         Credential credential = GoogleAuthProvider.GetCredential(token, null);
 
-        auth.SignInWithCredentialAsync(credential).ContinueWith(task => {
+        auth.SignInWithCredentialAsync(credential).ContinueWithOnMainThread(task => {
 
             if (task.IsCompleted && !task.IsCanceled && !task.IsFaulted) {
                 FirebaseUser newUser = task.Result;
@@ -159,8 +160,13 @@ public class FBDataManager : Singleton<FBDataManager> {
     }
 
     public void SaveToDatabase(string uid, string jsonData) {
-        databaseReference.Child("userkeys").Child(uid).SetRawJsonValueAsync(jsonData);
-        firebaseSaveStauts = FirebaseSaveStatus.SAVE_SUCCESS;
+        databaseReference.Child("userkeys").Child(uid).SetRawJsonValueAsync(jsonData).ContinueWithOnMainThread(task => {
+            if (task.IsCompleted && !task.IsCanceled && !task.IsFaulted) {
+                firebaseSaveStauts = FirebaseSaveStatus.SAVE_SUCCESS;
+            } else {
+                firebaseSaveStauts = FirebaseSaveStatus.SAVE_FAIL;
+            }
+        });
     }
     
 

@@ -90,6 +90,7 @@ public class LocalizeManager : Singleton<LocalizeManager>
     }
 
     languageSetting = SelectLanguage.English;
+    CheckLanguageAvailable((int)languageSetting);
   }
 
   private int CheckLanguageKey()
@@ -209,9 +210,9 @@ public class LocalizeManager : Singleton<LocalizeManager>
       LocalizeValue[] allTxtObjects = Resources.FindObjectsOfTypeAll(typeof(LocalizeValue)) as LocalizeValue[];
       foreach (LocalizeValue tempObj in allTxtObjects)
       {
-        localizeValues.Add(tempObj);
         if (tempObj.gameObject.GetComponent<Text>() != null)
         {
+          localizeValues.Add(tempObj);
           localizeTexts.Add(tempObj.gameObject.GetComponent<Text>());
         }
         else
@@ -230,7 +231,7 @@ public class LocalizeManager : Singleton<LocalizeManager>
   {
     for (int i = 0; i < localizeTexts.Count; i++)
     {
-      if (localizeValues.Count > num)
+      if (localizeValues[i].transValue.Length > num)
       {
         localizeTexts[i].text = localizeValues[i].transValue[num];
       }

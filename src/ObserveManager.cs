@@ -14,6 +14,7 @@ public class ObserveManager : Singleton<ObserveManager>
     public GameObject weaponObj;
     public GameObject touchObj;
     private Coroutine moveToObserveModeCoroutine = null;
+    private Coroutine touchMoveCoroutine = null;
 
     private bool onTouch;
 
@@ -36,10 +37,9 @@ public class ObserveManager : Singleton<ObserveManager>
     private MoveDirection moveDirection;
 
 
-    private void Start()
+    private void OnEnable()
     {
-        // Handlers are added once in Start, but OnDisable removes them, so re-enabling the object
-        // leaves gestures unhandled.
+        // Handlers are added on every enable, as OnDisable removes them.
         EasyTouch.On_Drag += ObserveOnDrag;
         EasyTouch.On_PinchIn += OnPinchIn;
         EasyTouch.On_PinchOut += OnPinchOut;
@@ -123,6 +123,7 @@ public class ObserveManager : Singleton<ObserveManager>
         if (moveToObserveModeCoroutine != null)
         {
             StopCoroutine(moveToObserveModeCoroutine);
+            StopCoroutine(touchMoveCoroutine);
             moveToObserveModeCoroutine = null;
         }
         // Any earlier move is stopped first so two lerps never fight over the transform.
@@ -135,7 +136,7 @@ public class ObserveManager : Singleton<ObserveManager>
         onTouch = true;
 
         // The loop ends once onTouch is false.
-        StartCoroutine(TouchMoveEvent());
+        touchMoveCoroutine = StartCoroutine(TouchMoveEvent());
     }
 
     public void EndObserveMode()
@@ -145,9 +146,7 @@ public class ObserveManager : Singleton<ObserveManager>
         onTouch = false;
 
         StopCoroutine(moveToObserveModeCoroutine);
-        // This builds a new enumerator and does not stop the running loop; clearing onTouch above
-        // is what stops it.
-        StopCoroutine(TouchMoveEvent());
+        StopCoroutine(touchMoveCoroutine);
         // Restores the rest pose so the next observe starts from the same transform.
         ResetWeaponObj(weaponObj);
     }

@@ -65,7 +65,7 @@ public class ProbabilityManager : Singleton<ProbabilityManager>
             probability += bonusProbability;
         }
 
-        if(isSpecialStage)
+        if(isSpecialStage && weaponGrade < 10)
         {
             // Special stages subtract 2 points, e.g. 50.6 becomes 48.6.
             probability += SPECIAL_PENALTY;

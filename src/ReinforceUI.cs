@@ -139,7 +139,7 @@ public class ReinforceUI : Singleton<ReinforceUI>
     public void UpdateProbValue(float prob)
     {
 
-        probValue.text = string.Format("{0:#.#}", prob.ToString());
+        probValue.text = string.Format("{0:#.#}", prob);
 
     }
 
@@ -297,7 +297,7 @@ public class ReinforceUI : Singleton<ReinforceUI>
 
         if (reinforceMsgCoroutine != null)
         {
-            reinforceMsgCoroutine = null;
+            StopCoroutine(reinforceMsgCoroutine);
         }
 
         reinforceMsgCoroutine = StartCoroutine(ReinforceMsgShow());

@@ -268,7 +268,7 @@ public class TryCountManager : Singleton<TryCountManager>
                 KeyManager.getInstance.SetSavedKey();
                 ReinforceManager.getInstance.SetLoadedSwordValue();
                 FBDataManager.getInstance.SaveToFirebase();
-                FBDataManager.firebaseSaveStauts = FBDataManager.FirebaseSaveStatus.SAVE_SUCCESS;
+                FBDataManager.firebaseSaveStauts = FBDataManager.FirebaseSaveStatus.SAVING;
             }
         }
         else //로딩 시간이 10초 넘었을 경우 처리

@@ -30,6 +30,23 @@ namespace Firebase
     }
 }
 
+namespace Firebase.Extensions
+{
+    public static class TaskExtension
+    {
+        /// <summary>Runs the continuation on the engine's main thread, in the frame after the task ends.</summary>
+        public static Task ContinueWithOnMainThread<T>(this Task<T> task, Action<Task<T>> continuation)
+        {
+            return task.ContinueWith(continuation, UnityEngine.Engine.MainThread);
+        }
+
+        public static Task ContinueWithOnMainThread(this Task task, Action<Task> continuation)
+        {
+            return task.ContinueWith(continuation, UnityEngine.Engine.MainThread);
+        }
+    }
+}
+
 namespace Firebase.Unity.Editor
 {
     public static class FirebaseEditorExtensions

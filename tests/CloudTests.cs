@@ -104,6 +104,23 @@ public class CloudTests : GameTest
     }
 
     [Fact]
+    public void ALinkWhoseCloudWriteFailsShowsTheSaveFailure()
+    {
+        StartAsGuest();
+        Directory.CreateDirectory("FirebaseDatabase.json");
+        try
+        {
+            Play("click settings", "click google_link", "wait 2.5");
+            Assert.Equal("Save failed", Label("DBSaveFail"));
+            Assert.True(host.CanPress("google_link"));
+        }
+        finally
+        {
+            Directory.Delete("FirebaseDatabase.json");
+        }
+    }
+
+    [Fact]
     public void LinkingTakesTheCloudCopyWithMoreAttempts()
     {
         Play("click google_login", "wait 5");

@@ -122,13 +122,13 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void TheSimulatorRuns101WeaponsAndLogsAttemptsAndCost()
+    public void TheSimulatorRuns100WeaponsAndLogsAttemptsAndCost()
     {
         var output = Output("click simulate");
         var log = Regex.Match(output, @"COUNT : (\d+) / COST: (\d+)");
         var count = int.Parse(log.Groups[1].Value);
         Assert.Equal(300 * count, int.Parse(log.Groups[2].Value));
-        // Weapons 0 to 99 log their odds table on every attempt; the 101st (index 100) logs none.
-        Assert.InRange(Regex.Matches(output, " route").Count, 1000, count - 10);
+        // Weapons 0 to 99 log their odds table on every attempt, so every attempt has one.
+        Assert.Equal(count, Regex.Matches(output, " route").Count);
     }
 }

@@ -144,6 +144,8 @@ public class RuleTests : GameTest
             Assert.Equal(start, Label("start label"));
             StartAsGuest();
             Assert.Equal(weapon, Label("WeaponName"));
+            Play("click settings", "click language", "click lang_ok");
+            Assert.Equal(weapon, Label("WeaponName"));
         }
         finally
         {

@@ -1,11 +1,13 @@
 // Stand-in for the Unity engine's player loop: scenes, the frame loop with a fixed step of game
 // time, the lifecycle calls, coroutines, Invoke, fades, and the scripts' task continuations, which
-// come back on the loop in the next frame. The host registers scenes, runs frames and passes input.
+// run in the next frame: on a worker thread, as Unity's do, or on the loop when asked for the main
+// thread. The host registers scenes, runs frames and passes input.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -28,7 +30,9 @@ namespace UnityEngine
         internal static bool building;
         internal static string pendingScene;
         private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        private static readonly FrameScheduler scheduler = new FrameScheduler();
+        private static readonly FrameScheduler scheduler = new FrameScheduler(true);
+        internal static readonly FrameScheduler MainThread = new FrameScheduler(false);
+        [ThreadStatic] internal static bool OffMainThread;
 
         internal static int Frame { get; private set; }
 
@@ -92,6 +96,7 @@ namespace UnityEngine
             }
             scenes.Clear();
             scheduler.Take();
+            MainThread.Take();
             fades.Clear();
             pendingScene = null;
             QuitRequested = false;
@@ -121,10 +126,8 @@ namespace UnityEngine
 
         private static void RunFrame()
         {
-            foreach (var task in scheduler.Take())
-            {
-                scheduler.Execute(task);
-            }
+            scheduler.RunQueued();
+            MainThread.RunQueued();
             Do(FrameBody);
         }
 
@@ -178,12 +181,17 @@ namespace UnityEngine
             return Frame + Math.Max(1, (int)Math.Ceiling(seconds / Step - 1e-4));
         }
 
+        /// <summary>Awakes the object's scripts on their first activation, and enables them on each.</summary>
         internal static void Wake(GameObject obj)
         {
-            foreach (var behaviour in obj.components.OfType<MonoBehaviour>().Where(b => !b.awoken).ToList())
+            foreach (var behaviour in obj.components.OfType<MonoBehaviour>().ToList())
             {
-                behaviour.awoken = true;
-                Send(behaviour, "Awake");
+                if (!behaviour.awoken)
+                {
+                    behaviour.awoken = true;
+                    Send(behaviour, "Awake");
+                }
+                Send(behaviour, "OnEnable");
             }
         }
 
@@ -216,10 +224,20 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Queues what is scheduled on it until the loop runs it, in the next frame.</summary>
-        private class FrameScheduler : TaskScheduler
+        /// <summary>
+        /// Queues what is scheduled on it until the loop runs it, in the next frame. The loop itself
+        /// runs in a task of the worker one, so a continuation given no scheduler lands there and
+        /// runs on a worker thread, joined before the frame goes on, as Unity's run on the pool.
+        /// </summary>
+        internal class FrameScheduler : TaskScheduler
         {
             private readonly List<Task> queue = new List<Task>();
+            private readonly bool worker;
+
+            public FrameScheduler(bool worker)
+            {
+                this.worker = worker;
+            }
 
             protected override void QueueTask(Task task)
             {
@@ -243,10 +261,26 @@ namespace UnityEngine
                 return tasks;
             }
 
+            /// <summary>Runs a task of the loop's own, here on the main thread.</summary>
             public void Execute(Task task)
             {
                 queue.Remove(task);
                 TryExecuteTask(task);
+            }
+
+            public void RunQueued()
+            {
+                foreach (var task in Take())
+                {
+                    if (!worker)
+                    {
+                        TryExecuteTask(task);
+                        continue;
+                    }
+                    var thread = new Thread(() => { OffMainThread = true; TryExecuteTask(task); });
+                    thread.Start();
+                    thread.Join();
+                }
             }
         }
     }

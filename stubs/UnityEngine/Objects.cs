@@ -143,6 +143,10 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
+            if (Engine.OffMainThread)
+            {
+                throw new InvalidOperationException("StartCoroutine can only be called from the main thread.");
+            }
             var coroutine = new Coroutine(this, routine);
             Engine.routines.Add(coroutine);
             coroutine.Step();
