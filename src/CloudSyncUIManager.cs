@@ -72,7 +72,7 @@ public class CloudSyncUIManager : Singleton<CloudSyncUIManager>
             syncLoadBtn.transform.Rotate(Vector3.back * Time.fixedDeltaTime * speed);
             yield return new WaitForFixedUpdate();
         }
-        float time2 = 1f;
+        float resultShowTime = 1f;
         if (TryCountManager.failedDBLoad == false)
         {
             syncLoadBtn.SetActive(false);
@@ -84,10 +84,10 @@ public class CloudSyncUIManager : Singleton<CloudSyncUIManager>
             syncLoadBtn.SetActive(false);
             progressBG.SetActive(false);
             dbConnectFailUI.SetActive(true);
-            time2 = 2f;
+            resultShowTime = 2f;
         }
         // A success is shown for 1 s and a failure for 2 s before the popup closes.
-        yield return new WaitForSeconds(time2);
+        yield return new WaitForSeconds(resultShowTime);
         cloudSyncPopUp.SetActive(false);
     }
 
@@ -117,7 +117,7 @@ public class CloudSyncUIManager : Singleton<CloudSyncUIManager>
             syncLoadBtn.transform.Rotate(Vector3.back * Time.fixedDeltaTime * speed);
             yield return new WaitForFixedUpdate();
         }
-        float time2 = 1f;
+        float resultShowTime = 1f;
         if (FBDataManager.firebaseSaveStauts == FBDataManager.FirebaseSaveStatus.SAVE_SUCCESS)
         {
             syncLoadBtn.SetActive(false);
@@ -131,10 +131,10 @@ public class CloudSyncUIManager : Singleton<CloudSyncUIManager>
             progressBG.SetActive(false);
             dbConnectFailUI.SetActive(false);
             dbSaveFailUI.SetActive(true);
-            time2 = 2f;
+            resultShowTime = 2f;
         }
 
-        yield return new WaitForSeconds(time2);
+        yield return new WaitForSeconds(resultShowTime);
         cloudSyncPopUp.SetActive(false);
     }
 

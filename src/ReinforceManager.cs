@@ -536,7 +536,7 @@ public class ReinforceManager : Singleton<ReinforceManager>
 
                 if (!AutoPlayManager.useAutoMode)
                 {
-                    Singleton<ReinforceUI>.getInstance.ActivateUI(Singleton<ReinforceUI>.getInstance.reinforceBtn);
+                    Singleton<ReinforceUI>.getInstance.DeactivateUI(Singleton<ReinforceUI>.getInstance.reinforceBtn);
                 }
                 Singleton<ReinforceUI>.getInstance.StartSlider();
             }

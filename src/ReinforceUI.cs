@@ -268,7 +268,7 @@ public class ReinforceUI : Singleton<ReinforceUI>
 
     }
 
-    public void ActivateUI(GameObject obj)
+    public void DeactivateUI(GameObject obj)
     {
         obj.SetActive(false);
 
