@@ -52,7 +52,7 @@ public class EnchantSimulator : MonoBehaviour
                     AddFailBonulProbability();
                 }
                 count++;
-                consume += 300;
+                consume += ReinforceManager.ENCHANT_COST;
             }
 
             index++;

@@ -513,7 +513,7 @@ public class ReinforceManager : Singleton<ReinforceManager>
         else
         {
             // Index 0 here means the full list was cleared, so 99 was the weapon shown last.
-            swords[99].SetActive(false);
+            swords[END_SWORD_INDEX].SetActive(false);
             swords[0].SetActive(true);
             ResetReinforceValues();
             Singleton<ReinforceUI>.getInstance.HidePlayArrow();
@@ -652,7 +652,7 @@ public class ReinforceManager : Singleton<ReinforceManager>
         // 무기 최초 강화 진행 상태(무기 확인 시 0(N)으로 보여지기 때문에 수정)
         string sword = Singleton<LocalizeManager>.getInstance.GetSwordName(observeIdx);
         // Collected weapons are always shown at grade 10, the finished grade.
-        Singleton<ReinforceUI>.getInstance.SetWeaponNameLabel(10, sword);
+        Singleton<ReinforceUI>.getInstance.SetWeaponNameLabel(REINFORCE_FINISH_GRADE, sword);
 
         // 컬렉션 창 끄고 UI 정리, 버튼과 무기
         Singleton<ReinforceUI>.getInstance.CloseCollectionUI();
@@ -929,7 +929,7 @@ public class ReinforceManager : Singleton<ReinforceManager>
         else if (swordIndex <= 83) { weaponCategory = 4; }
         else if (swordIndex <= 91) { weaponCategory = 5; }
         else if (swordIndex <= 95) { weaponCategory = 6; }
-        else if (swordIndex < 100) { weaponCategory = 7; }
+        else if (swordIndex < REINFORCE_FINISH_LEVEL) { weaponCategory = 7; }
     }
 
     public void StartGameDel()
