@@ -96,7 +96,7 @@ public class CloudSyncUIManager : Singleton<CloudSyncUIManager>
         retryUI.SetActive(false);
         retryBtn.SetActive(false);
         progressBG.SetActive(true);
-        this.cloudSyncPopUp.SetActive(true);
+        cloudSyncPopUp.SetActive(true);
         StartCoroutine(SaveRotateSync(time));
     }
 

@@ -4,9 +4,6 @@ using UnityEngine;
 
 public class EnchantSimulator : MonoBehaviour
 {
-    /// <summary>
-    /// Runs 100 items from level 0 to 10 and logs the total attempts and cost, at 300 per attempt.
-    /// </summary>
     private static readonly int LEVEL1_PROBABILITY = 70;
     /// <summary>
     /// Not readonly. ResetBonusProbability overwrites it to 0.2 before every item, so the initial 1
@@ -22,6 +19,9 @@ public class EnchantSimulator : MonoBehaviour
     float bonusProbability;
     int k;
 
+    /// <summary>
+    /// Runs 100 items from level 0 to 10 and logs the total attempts and cost, at 300 per attempt.
+    /// </summary>
     public void Simulation()
     {
         index = 0;

@@ -7,7 +7,6 @@ using Firebase.Extensions;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 public class FBDataManager : Singleton<FBDataManager> {
 
@@ -76,7 +75,7 @@ public class FBDataManager : Singleton<FBDataManager> {
     void StartGoogleLogin() {
         InitGooglePlayService();
         Social.localUser.Authenticate((bool success) => {
-            Debug.Log(string.Format($"Google Login Result - {success}:{(Social.localUser as IUserProfile).userName}"));
+            Debug.Log($"Google Login Result - {success}:{Social.localUser.userName}");
             if(!success) {
                 return;
             }
@@ -109,7 +108,7 @@ public class FBDataManager : Singleton<FBDataManager> {
     }
 
     IEnumerator CoLogin() {
-        Debug.Log(string.Format($"Try to get Token..."));
+        Debug.Log("Try to get Token...");
         // Token 이 Null 이여도 Activate가 완료 되기 전에 값이 가져와진다...
         while(string.IsNullOrEmpty((Social.localUser as PlayGamesLocalUser).GetIdToken())) {
             yield return null;
@@ -125,7 +124,7 @@ public class FBDataManager : Singleton<FBDataManager> {
 
             if (task.IsCompleted && !task.IsCanceled && !task.IsFaulted) {
                 FirebaseUser newUser = task.Result;
-                Debug.Log(string.Format($"FirebaseUser:{newUser.UserId}\nEmail:{newUser.Email}"));
+                Debug.Log($"FirebaseUser:{newUser.UserId}\nEmail:{newUser.Email}");
                 userIdstr = newUser.UserId;
                 StartCoroutine(LoadDataCoroutine());
                 }
@@ -188,8 +187,7 @@ public class FBDataManager : Singleton<FBDataManager> {
     }
 
     public string GetDataKey() {
-        string key = zallarelKey;
-        return key;
+        return zallarelKey;
     }
 
     public int GetDataValue1() {

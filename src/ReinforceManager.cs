@@ -71,7 +71,7 @@ public class ReinforceManager : Singleton<ReinforceManager>
         // 강화 슬라이드와 묶인 이벤트 등록
         Singleton<ReinforceUI>.getInstance.MoveSliderDel += ReinforceWeapon;
         // 강화 시작 이벤트 등록
-        Singleton<CamManager>.getInstance.StartGameDele += this.StartGameDel;
+        Singleton<CamManager>.getInstance.StartGameDele += StartGameDel;
     }
 
     #region 데이터 로드 이후 게임 세팅 관련
@@ -500,8 +500,7 @@ public class ReinforceManager : Singleton<ReinforceManager>
         // Index 0 after a finish means the wrap from 99.
         if (swordIndex > 0)
         {
-            // This is the same as swordIndex < swords.Count.
-            if (swordIndex + 1 < swords.Count + 1)
+            if (swordIndex < swords.Count)
             {
                 swords[swordIndex - 1].SetActive(false);
                 swords[swordIndex].SetActive(true);
@@ -568,7 +567,7 @@ public class ReinforceManager : Singleton<ReinforceManager>
     {
         // The colour channels are 0 to 1, so grade 0 gives black, grade 5 gives 0.5 grey and grade
         // 10 gives white.
-        float color = (float)weaponGrade * 0.1f;
+        float color = weaponGrade * 0.1f;
 
         swordMat.color = new Color(color, color, color, 255);
     }
@@ -593,7 +592,7 @@ public class ReinforceManager : Singleton<ReinforceManager>
             string text = Singleton<LocalizeManager>.getInstance.GetSwordName(swordIndex);
 
             Singleton<ReinforceUI>.getInstance.SetWeaponNameLabel(weaponGrade, text);
-            this.ResetSwordMat();
+            ResetSwordMat();
             isCollectObserveMode = false;
         }
 
@@ -1001,7 +1000,7 @@ public class ReinforceManager : Singleton<ReinforceManager>
         if (lastStage == true)
         {
             Singleton<ReinforceUI>.getInstance.restartPopUp.SetActive(true);
-            this.lastStage = false;
+            lastStage = false;
         }
     }
 

@@ -197,7 +197,7 @@ public class ReinforceUI : Singleton<ReinforceUI>
 
         // This copies the label from the cover's Text into the sword's nested Text, so the name
         // still shows once ShowCollectBtn hides the cover.
-        swordObj.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = collectButtons[idx].transform.GetChild(0).Find("Image").GetChild(0).GetComponent<Text>().text; ;
+        swordObj.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = collectButtons[idx].transform.GetChild(0).Find("Image").GetChild(0).GetComponent<Text>().text;
          
         swordObj.SetActive(true);
     }
@@ -400,13 +400,13 @@ public class ReinforceUI : Singleton<ReinforceUI>
     private void UpdateWeaponName()
     {
         // For example, degree "7" and name "Blade" show "+7 Blade".
-        weaponName.text = string.Format("+" + currentWeaponDegree + " " + currentWeaponName);
+        weaponName.text = "+" + currentWeaponDegree + " " + currentWeaponName;
 
     }
 
     public void UpdateStageUI(int stage)
     {
-        stageUI.GetComponent<Text>().text = string.Format("# " + stage.ToString());
+        stageUI.GetComponent<Text>().text = "# " + stage.ToString();
     }
 
     public void ShowShopUI()

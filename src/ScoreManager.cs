@@ -87,12 +87,12 @@ public class ScoreManager : Singleton<ScoreManager>
 
     public void SaveAndUpdateScore() 
     {
-        this.SaveNowScore();
-        this.UpdateScoreUI(totalScore);
+        SaveNowScore();
+        UpdateScoreUI(totalScore);
     }
 
     public void UpdateScore() 
     {
-        this.UpdateScoreUI(this.totalScore);
+        UpdateScoreUI(totalScore);
     }
 }

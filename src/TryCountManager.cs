@@ -60,7 +60,7 @@ public class TryCountManager : Singleton<TryCountManager>
     //버튼함수
     public void OnClickLoginWIthGoogleBtn()
     {
-        CloudSyncUIManager.getInstance.ShowHideLoginPopUp(false); ;
+        CloudSyncUIManager.getInstance.ShowHideLoginPopUp(false);
         CloudSyncUIManager.getInstance.SetCloudSyncPopUpUI(true);
         StartTryCountManager();
     }
